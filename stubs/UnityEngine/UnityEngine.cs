@@ -133,7 +133,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
             {
-                Engine.Call(script, methodName, value == null ? new object[0] : new[] { value });
+                Engine.Call(script, methodName, value == null ? [] : [value]);
             }
         }
     }

@@ -24,7 +24,7 @@ public class BumpSound : MonoBehaviour
             AudioSource audioSource = GetComponent<AudioSource>();
             // The int overload of Random.Range excludes the max, so any index in the array can be
             // picked.
-            audioSource.clip = bumps[(int)UnityEngine.Random.Range(0, bumps.Length)];
+            audioSource.clip = bumps[UnityEngine.Random.Range(0, bumps.Length)];
             audioSource.Play();
         }
     }

@@ -44,7 +44,7 @@ public class EatItem : MonoBehaviour
             if (eater == EaterType.Boy)
             {
                 AudioSource source = GetComponent<AudioSource>();
-                source.clip = goodMeals[(int)UnityEngine.Random.Range(0, goodMeals.Length)];
+                source.clip = goodMeals[UnityEngine.Random.Range(0, goodMeals.Length)];
                 if (!source.isPlaying)
                 {
                     source.Play();
